@@ -133,7 +133,7 @@ public class Easing
 			float to = 2f - 2f * t;
 			float too = to * to;
 			float toto = too * too;
-			return 0.5f * (1f - toto);
+			return 0.5f * (2f - toto);
 		}
 	}
 

@@ -1,0 +1,92 @@
+// A stand-in for the Unity engine, not Unity itself: sphere colliders and the sphere cast against them.
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+	}
+
+	/// <summary>A sphere of radius about its object's position.</summary>
+	public class SphereCollider : Collider
+	{
+		public float radius = 0.5f;
+	}
+
+	public struct Ray
+	{
+		public Vector3 origin, direction;
+
+		public Ray(Vector3 origin, Vector3 direction)
+		{
+			this.origin = origin;
+			this.direction = direction.normalized;
+		}
+	}
+
+	public struct RaycastHit
+	{
+		public Collider collider;
+		public Vector3 point;
+		public float distance;
+	}
+
+	public static class LayerMask
+	{
+		public static int NameToLayer(string layerName)
+		{
+			switch(layerName)
+			{
+				case "Default":
+					return 0;
+				case "Ignore Raycast":
+					return 2;
+				default:
+					return -1;
+			}
+		}
+	}
+
+	public static class Physics
+	{
+		/// <summary>
+		/// Sweeps a sphere along the ray for maxDistance and gives the nearest active sphere collider it meets,
+		/// leaving out the layer "Ignore Raycast" and the colliders that the sphere overlaps where it starts.
+		/// </summary>
+		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance)
+		{
+			hitInfo = new RaycastHit();
+			foreach(var gameObject in Engine.objects)
+			{
+				if(!gameObject.activeInHierarchy || gameObject.layer == LayerMask.NameToLayer("Ignore Raycast"))
+				{
+					continue;
+				}
+				foreach(var component in gameObject.components)
+				{
+					if(!(component is SphereCollider sphere))
+					{
+						continue;
+					}
+					var centre = sphere.transform.position;
+					var toCentre = centre - ray.origin;
+					float reach = sphere.radius + radius;
+					float along = Vector3.Dot(toCentre, ray.direction);
+					float offRaySquared = Vector3.Dot(toCentre, toCentre) - along * along;
+					if(toCentre.magnitude < reach || offRaySquared > reach * reach)
+					{
+						continue;
+					}
+					float distance = along - Mathf.Sqrt(reach * reach - offRaySquared);
+					if(distance < 0f || distance > maxDistance || (hitInfo.collider && distance >= hitInfo.distance))
+					{
+						continue;
+					}
+					var sphereAt = ray.origin + ray.direction * distance;
+					hitInfo.collider = sphere;
+					hitInfo.distance = distance;
+					hitInfo.point = centre + (sphereAt - centre).normalized * sphere.radius;
+				}
+			}
+			return hitInfo.collider;
+		}
+	}
+}
