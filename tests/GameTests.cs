@@ -196,9 +196,9 @@ public class GameTests
 		grunt.transform.position += Vector3.up * 20f;
 		Play.Frames(1);
 		Assert.Equal(grunt.GetComponent<Grunt>().maxHeight, grunt.transform.position.y, 3);
-		float distance = Vector3.Distance(grunt.transform.position, scene.player.transform.position);
+		float distance = (grunt.transform.position - scene.player.transform.position).magnitude;
 		Play.Frames(60);
-		Assert.True(Vector3.Distance(grunt.transform.position, scene.player.transform.position) < distance - 8f);
+		Assert.True((grunt.transform.position - scene.player.transform.position).magnitude < distance - 8f);
 		for(int i = 0; i < 300 && G.currentResetPhase == G.ResetPhase.DONE; i++)
 		{
 			Play.Frames(1);
@@ -262,7 +262,7 @@ public class GameTests
 		float offset = material.GetTextureOffset("_MainTex").x;
 		var cameraForward = camera.rotation * Vector3.forward;
 		Play.Frames(1, KeyCode.RightArrow, KeyCode.UpArrow);
-		Assert.Equal(0f, Vector3.Distance(cameraForward, eyes.rotation * Vector3.forward), 4);
+		Assert.Equal(0f, (cameraForward - eyes.rotation * Vector3.forward).magnitude, 4);
 		Assert.Equal((offset + (-0.05f * player.GetCurrentSpeed() - 1f) / 60f) % 1f, material.GetTextureOffset("_MainTex").x, 5);
 	}
 

@@ -70,9 +70,9 @@ public class ScriptTests
 		Assert.Equal(a * 2f, 2f * a);
 		Assert.Equal(new CylindricalCoord(1.5f, 0.75f, 2f), CylindricalCoord.Lerp(a, b, 0.5f));
 		var moved = CylindricalCoord.MoveTowards(a, b, 0.1f).toCartesian();
-		Assert.Equal(0.1f, Vector3.Distance(cartesian, moved), 4);
-		Assert.Equal(0f, Vector3.Distance(b.toCartesian(), moved) + 0.1f - Vector3.Distance(b.toCartesian(), cartesian), 4);
-		Assert.Equal(0f, Vector3.Distance(b.toCartesian(), CylindricalCoord.MoveTowards(a, b, 100f).toCartesian()), 4);
+		Assert.Equal(0.1f, (cartesian - moved).magnitude, 4);
+		Assert.Equal(0f, (b.toCartesian() - moved).magnitude + 0.1f - (b.toCartesian() - cartesian).magnitude, 4);
+		Assert.Equal(0f, (b.toCartesian() - CylindricalCoord.MoveTowards(a, b, 100f).toCartesian()).magnitude, 4);
 	}
 
 	[Fact]

@@ -14,9 +14,10 @@ namespace UnityEngine
 			{
 				foreach(var gameObject in Engine.objects)
 				{
-					if(gameObject.tag == "MainCamera" && gameObject.activeInHierarchy && gameObject.GetComponent<Camera>())
+					var camera = gameObject.GetComponent<Camera>();
+					if(gameObject.tag == "MainCamera" && gameObject.activeInHierarchy && camera)
 					{
-						return gameObject.GetComponent<Camera>();
+						return camera;
 					}
 				}
 				return null;
