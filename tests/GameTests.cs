@@ -88,7 +88,7 @@ public class GameTests
 		var electrode = Play.Ahead(scene, scene.electrodePrefab);
 		Play.RunInto(electrode);
 		Assert.False(electrode.activeSelf);
-		Assert.Equal(1, Play.Active("Explosion"));
+		Assert.Single(Play.Copies("Explosion"));
 		Assert.Equal(G.ResetPhase.DONE, G.currentResetPhase);
 		Play.Frames((int)(player.invulnDuration * 60f) + 1);
 		Assert.False(player.isInvulnerable);
@@ -119,7 +119,7 @@ public class GameTests
 		var electrode = Play.Ahead(scene, scene.electrodePrefab);
 		Play.RunInto(electrode);
 		Assert.Equal(G.ResetPhase.BEGIN, G.currentResetPhase);
-		Assert.Equal(2, Play.Active("Explosion"));
+		Assert.Equal(2, Play.Copies("Explosion").Length);
 		Play.Frames(31);
 		Assert.Equal(G.ResetPhase.WAIT_FOR_EXPLODE, G.currentResetPhase);
 		Assert.True(eyeWhite.localScale.x < 1f);
@@ -141,7 +141,7 @@ public class GameTests
 			Play.Frames(1);
 		}
 		Play.Frames(1);
-		var spawner = Engine.objects.Single(o => o.activeSelf && o.name == "Spawner(Clone)").GetComponent<Spawner>();
+		var spawner = Play.Copies("Spawner").Single().GetComponent<Spawner>();
 		Assert.Same(scene.gruntPrefab, spawner.whatToSpawn);
 	}
 
@@ -168,7 +168,7 @@ public class GameTests
 		var thetas = new float[3];
 		thetas[0] = new CylindricalCoord(scene.launcher.transform.position).theta;
 		Play.Frames(1);
-		var spawner = Engine.objects.Single(o => o.activeSelf && o.name == "Spawner(Clone)").GetComponent<Spawner>();
+		var spawner = Play.Copies("Spawner").Single().GetComponent<Spawner>();
 		Assert.Same(scene.gruntPrefab, spawner.whatToSpawn);
 		Play.Frames(29);
 		thetas[1] = new CylindricalCoord(scene.launcher.transform.position).theta;
@@ -177,11 +177,11 @@ public class GameTests
 		Assert.Equal(launcher.acceleration * 0.5f * 0.5f, thetas[2] - 2f * thetas[1] + thetas[0], 4);
 		Assert.Equal(launcher.z, scene.launcher.transform.position.y);
 		Assert.Contains(Engine.objects, o => o.activeSelf && o.GetComponent<Spawner>() && o.GetComponent<Spawner>().whatToSpawn == scene.batteryPrefab);
-		for(int i = 0; i < 200 && Play.Active("Grunt") == 0; i++)
+		for(int i = 0; i < 200 && Play.Copies("Grunt").Length == 0; i++)
 		{
 			Play.Frames(1);
 		}
-		var grunt = Engine.objects.Single(o => o.activeSelf && o.name == "Grunt(Clone)");
+		var grunt = Play.Copies("Grunt").Single();
 		Assert.Equal(spawner.endPosition.toCartesian(), grunt.transform.position);
 		Assert.True(spawner.transform.Find("Quad").localScale.x < 3.5f);
 		Play.Frames(15);
@@ -218,7 +218,7 @@ public class GameTests
 			Play.Frames(1);
 		}
 		Assert.NotEqual(grunt.activeSelf, electrode.activeSelf);
-		Assert.Equal(1, Play.Active("Explosion"));
+		Assert.Single(Play.Copies("Explosion"));
 		Assert.Equal(G.ResetPhase.DONE, G.currentResetPhase);
 	}
 
@@ -228,7 +228,7 @@ public class GameTests
 		var scene = Play.Start();
 		var at = new Vector3(0f, 5f, 100f);
 		Explosion.SpawnExplosion(at);
-		var explosion = Engine.objects.Single(o => o.activeSelf && o.name == "Explosion(Clone)");
+		var explosion = Play.Copies("Explosion").Single();
 		Assert.Equal(at, explosion.transform.position);
 		var toCamera = (scene.camera.transform.position - at).normalized;
 		Assert.Equal(1f, Vector3.Dot(explosion.transform.rotation * Vector3.forward, toCamera), 4);

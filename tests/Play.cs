@@ -59,8 +59,9 @@ static class Play
 		}
 	}
 
-	public static int Active(string name)
+	/// <summary>The active copies that the pool has made of the prefab of this name.</summary>
+	public static GameObject[] Copies(string name)
 	{
-		return Engine.objects.Count(o => o.activeInHierarchy && o.name == name + "(Clone)");
+		return Engine.objects.Where(o => o.activeInHierarchy && o.name == name + "(Clone)").ToArray();
 	}
 }
