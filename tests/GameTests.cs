@@ -59,7 +59,13 @@ public class GameTests
 		Assert.Equal(score + 1, Score.current);
 		Assert.Equal(scene.player.maxPower, Engine.drawn.Count);
 		Assert.Single(Engine.drawn, texture => texture == scene.player.filledPowerIconTexture);
+		Play.Frames(10);
 		Assert.Same(battery, Poolable.GetFromPool(scene.batteryPrefab));
+		// One that drops onto the worm while it stands still is collected too.
+		battery.transform.position = scene.player.position.toCartesian();
+		Play.Frames(1);
+		Assert.False(battery.activeSelf);
+		Assert.Equal(2, scene.player.currentPower);
 	}
 
 	[Fact]

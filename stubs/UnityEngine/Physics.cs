@@ -1,4 +1,4 @@
-// A stand-in for the Unity engine, not Unity itself: sphere colliders and the sphere cast against them.
+// A stand-in for the Unity engine, not Unity itself: sphere colliders, and the sphere cast and overlap test against them.
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -54,6 +54,46 @@ namespace UnityEngine
 		public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = new RaycastHit();
+			foreach(var sphere in Spheres())
+			{
+				var centre = sphere.transform.position;
+				var toCentre = centre - ray.origin;
+				float reach = sphere.radius + radius;
+				float along = Vector3.Dot(toCentre, ray.direction);
+				float offRaySquared = Vector3.Dot(toCentre, toCentre) - along * along;
+				if(toCentre.magnitude < reach || offRaySquared > reach * reach)
+				{
+					continue;
+				}
+				float distance = along - Mathf.Sqrt(reach * reach - offRaySquared);
+				if(distance < 0f || distance > maxDistance || (hitInfo.collider && distance >= hitInfo.distance))
+				{
+					continue;
+				}
+				var sphereAt = ray.origin + ray.direction * distance;
+				hitInfo.collider = sphere;
+				hitInfo.distance = distance;
+				hitInfo.point = centre + (sphereAt - centre).normalized * sphere.radius;
+			}
+			return hitInfo.collider;
+		}
+
+		/// <summary>The active sphere colliders that touch or lie in the sphere, leaving out the layer "Ignore Raycast".</summary>
+		public static Collider[] OverlapSphere(Vector3 position, float radius)
+		{
+			var touching = new System.Collections.Generic.List<Collider>();
+			foreach(var sphere in Spheres())
+			{
+				if((sphere.transform.position - position).magnitude <= sphere.radius + radius)
+				{
+					touching.Add(sphere);
+				}
+			}
+			return touching.ToArray();
+		}
+
+		static System.Collections.Generic.IEnumerable<SphereCollider> Spheres()
+		{
 			foreach(var gameObject in Engine.objects)
 			{
 				if(!gameObject.activeInHierarchy || gameObject.layer == LayerMask.NameToLayer("Ignore Raycast"))
@@ -62,31 +102,12 @@ namespace UnityEngine
 				}
 				foreach(var component in gameObject.components)
 				{
-					if(!(component is SphereCollider sphere))
+					if(component is SphereCollider sphere)
 					{
-						continue;
+						yield return sphere;
 					}
-					var centre = sphere.transform.position;
-					var toCentre = centre - ray.origin;
-					float reach = sphere.radius + radius;
-					float along = Vector3.Dot(toCentre, ray.direction);
-					float offRaySquared = Vector3.Dot(toCentre, toCentre) - along * along;
-					if(toCentre.magnitude < reach || offRaySquared > reach * reach)
-					{
-						continue;
-					}
-					float distance = along - Mathf.Sqrt(reach * reach - offRaySquared);
-					if(distance < 0f || distance > maxDistance || (hitInfo.collider && distance >= hitInfo.distance))
-					{
-						continue;
-					}
-					var sphereAt = ray.origin + ray.direction * distance;
-					hitInfo.collider = sphere;
-					hitInfo.distance = distance;
-					hitInfo.point = centre + (sphereAt - centre).normalized * sphere.radius;
 				}
 			}
-			return hitInfo.collider;
 		}
 	}
 }

@@ -38,12 +38,26 @@ public class PlayerCollision : MonoBehaviour {
 
         Ray castRay = new Ray(oldPosition, direction);
 
+        Collider hit = null;
         if (Physics.SphereCast(castRay, collisionRadius, out hitInfo, distance)) {
-            switch (hitInfo.collider.tag) {
+            hit = hitInfo.collider;
+        }
+        else {
+            // the cast passes over what the worm already touches, and sweeps nothing while it stands still
+            foreach (Collider touching in Physics.OverlapSphere(newPosition, collisionRadius)) {
+                if (touching.gameObject != gameObject) {
+                    hit = touching;
+                    hitInfo.point = touching.transform.position;
+                }
+            }
+        }
+
+        if (hit) {
+            switch (hit.tag) {
                 case "Battery":
                     if (playerControl.currentPower < playerControl.maxPower) {
                         playerControl.currentPower = Mathf.Min(playerControl.maxPower, playerControl.currentPower + 1);
-                        Poolable.ReturnToPool(hitInfo.collider.gameObject);
+                        Poolable.ReturnToPool(hit.gameObject);
                         Score.current++;
                         Debug.Log("<<SOUND AND PARTICLES HERE - power up>>");
 
@@ -53,7 +67,7 @@ public class PlayerCollision : MonoBehaviour {
                     }
                     break;
                 case "Baddy":
-                    DoPlayerBaddyCollision(hitInfo.collider.gameObject, hitInfo.point);
+                    DoPlayerBaddyCollision(hit.gameObject, hitInfo.point);
                     break;
             }
         }
