@@ -48,7 +48,7 @@ public class Poolable : MonoBehaviour {
     }
 
     public static GameObject GetFromPool(GameObject prototype) {
-        GameObject goPrototype = null;
+        GameObject pooledGO = null;
 
         if (prototype) {
             if (null == deadPools) {
@@ -58,21 +58,21 @@ public class Poolable : MonoBehaviour {
             if (deadPools.ContainsKey(prototype)) {
                 LinkedList<GameObject> suitablePrototypeGOs = deadPools[prototype];
                 if (suitablePrototypeGOs.Count > 0) {
-                    goPrototype = suitablePrototypeGOs.Last.Value;
+                    pooledGO = suitablePrototypeGOs.Last.Value;
                     suitablePrototypeGOs.RemoveLast();
                 }
             }
 
-            if (null == goPrototype) {
-                goPrototype = Instantiate(prototype);
-                Poolable poolable = goPrototype.GetComponentInChildren< Poolable>();
+            if (null == pooledGO) {
+                pooledGO = Instantiate(prototype);
+                Poolable poolable = pooledGO.GetComponentInChildren< Poolable>();
 
                 poolable.prototype = prototype;
             }
 
-            goPrototype.SetActive(true);
+            pooledGO.SetActive(true);
         }
 
-        return goPrototype;
+        return pooledGO;
     }
 }
