@@ -57,7 +57,7 @@ public class PlayerControl : MonoBehaviour {
                     input.Normalize();
                 }
 
-                float targetSpeed = Mathf.Lerp(minSpeed, maxSpeed, ((float)currentPower) / ((float)maxPower));
+                float targetSpeed = Mathf.Lerp(minSpeed, maxSpeed, (float)currentPower / maxPower);
                 float desiredSpeed = input.magnitude * targetSpeed;
 
                 float accel = input.magnitude > 0.1f ? accelTime : decelTime;
