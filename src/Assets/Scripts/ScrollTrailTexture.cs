@@ -28,7 +28,7 @@ public class ScrollTrailTexture : MonoBehaviour {
                     speed = playerControl.GetCurrentSpeed();
                 }
 
-                offset.x = (offset.x + (scale * speed + constant) * Time.deltaTime) % (1);
+                offset.x = (offset.x + (scale * speed + constant) * Time.deltaTime) % 1;
                 material.SetTextureOffset("_MainTex", offset);
                 break;
             case G.ResetPhase.RESET_DONE:
