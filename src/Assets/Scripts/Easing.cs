@@ -107,8 +107,7 @@ public class Easing
 	public static float extremeIn(float t)
 	{
 		float tt = t * t;
-		float tto = tt * tt;
-		return tto;
+		return tt * tt;
 	}
 
 	public static float extremeOut(float t)
